@@ -21,6 +21,7 @@ static class Program
 
         var ping = new PingTracker();
         ping.text.rectTransform.localPosition = new Vector3(2.5f, 2.9f);
+        Console.WriteLine($"ping text starts at {V(ping.text.rectTransform.localPosition)}");
         for (int frame = 0; frame < 3; frame++)
         {
             if (frame == 2) AmongUsClient.Instance.GameState = InnerNetClient.GameStates.Started;
