@@ -72,13 +72,13 @@ public class ColorsPlusTests
         Assert.Equal("Ping: 0 ms", RunPingFrames(InnerNetClient.GameStates.Started, 1).text.text);
     }
 
-    static void AssertChip(float x, float y, float scale, ColorChip chip)
+    static void AssertChip(float x, float y, ColorChip chip)
     {
         var transform = chip.Button.transform;
         Assert.Equal(x, transform.localPosition.x, 4);
         Assert.Equal(y, transform.localPosition.y, 4);
-        Assert.Equal(scale, transform.localScale.x, 4);
-        Assert.Equal(scale, transform.localScale.y, 4);
+        Assert.Equal(Scale, transform.localScale.x, 4);
+        Assert.Equal(Scale, transform.localScale.y, 4);
     }
 
     const float Scale = 2.46f / (0.478f * 14), Width = 0.478f * Scale;
@@ -92,7 +92,7 @@ public class ColorsPlusTests
         Assert.Equal(252, tab.ColorChips.Count);
         for (int i = 0; i < 252; i++)
         {
-            AssertChip(1.22f + i % 14 * Width, -0.18f - i / 14 * Width, Scale, tab.ColorChips[i]);
+            AssertChip(1.22f + i % 14 * Width, -0.18f - i / 14 * Width, tab.ColorChips[i]);
         }
     }
 
@@ -106,9 +106,9 @@ public class ColorsPlusTests
             var tab = new PlayerTab();
             tab.OnEnable();
             float offset = (2.46f - 4 * Width) / 2;
-            AssertChip(1.22f + 13 * Width, -0.18f, Scale, tab.ColorChips[13]);
-            AssertChip(1.22f + offset, -0.18f - Width, Scale, tab.ColorChips[14]);
-            AssertChip(1.22f + offset + 3 * Width, -0.18f - Width, Scale, tab.ColorChips[17]);
+            AssertChip(1.22f + 13 * Width, -0.18f, tab.ColorChips[13]);
+            AssertChip(1.22f + offset, -0.18f - Width, tab.ColorChips[14]);
+            AssertChip(1.22f + offset + 3 * Width, -0.18f - Width, tab.ColorChips[17]);
         }
         finally
         {
