@@ -39,7 +39,7 @@ namespace ColorsPlus
         }
     }
     [HarmonyPatch(typeof(PlayerTab))]
-    public static class PlayerTab_code
+    public static class PlayerTabPatch
     {
         /// <summary>
         /// This must match the 14 columns used to build the palette in Load, or the rows will not
@@ -71,18 +71,17 @@ namespace ColorsPlus
             float scale = size / fits;
 
             width = width * scale;
-            int num_cols = __instance.ColorChips._size;
-            int num_rows = num_cols / num_cols_colors;
+            int num_chips = __instance.ColorChips._size;
+            int num_rows = num_chips / num_cols_colors;
 
-            if (num_cols % num_cols_colors != 0)
+            if (num_chips % num_cols_colors != 0)
             {
                 num_rows++;
             }
-            var offset = 0f;
             // Only the last row is shifted, by half its spare width, so a short row is centred;
             // with 252 chips the last row is full and the offset is 0.
-            var countinlastrow = num_cols - (num_rows - 1) * num_cols_colors;
-            offset = size - countinlastrow * width;
+            var countinlastrow = num_chips - (num_rows - 1) * num_cols_colors;
+            var offset = size - countinlastrow * width;
             offset = offset / 2;
             var enumerator = __instance.ColorChips.GetEnumerator();
             while (enumerator.MoveNext())
