@@ -117,59 +117,59 @@ namespace ColorsPlus
             Color32[] colors = new Color32[252];
             Color32[] NewColorPaint = new Color32[252];
             System.Random random = new System.Random();
-            float offset = 0;
-            var realcols = 18;
+            float hue = 0;
+            var rows = 18;
             // Integer division gives 360 / 16 = 22, so the 17 hue rows start at 0, 22, 44 and so
             // on up to 352 degrees.
-            var scale = 360 / (realcols - 2);
+            var hueStep = 360 / (rows - 2);
             for (int i = 0; i < colors.Length; i++)
             {
                 // Rows 0 to 16 hold hues and row 17 holds greys, which fills all 252 slots.
-                if (i / 14 <= realcols - 2)
+                if (i / 14 <= rows - 2)
                 {
-                    var thing = i % 14;
+                    var column = i % 14;
 
                     // Columns 0 to 6 raise saturation from 0.3 to 0.9 in steps of 0.1 at full
                     // value.
-                    if (thing < 7)
+                    if (column < 7)
                     {
-                        var ammount = 0.7f * (thing / 7f);
-                        ammount = ammount + 0.3f;
-                        var anothercolor = Color.HSVToRGB(offset / 360, ammount, 255);
+                        var amount = 0.7f * (column / 7f);
+                        amount = amount + 0.3f;
+                        var color = Color.HSVToRGB(hue / 360, amount, 255);
 
-                        colors[i] = new Color32((byte)anothercolor.r, (byte)anothercolor.g, (byte)anothercolor.b, 255);
+                        colors[i] = new Color32((byte)color.r, (byte)color.g, (byte)color.b, 255);
                     }
                     else
                     {
                         // Columns 7 to 13 map to 1 to 7 here, so value falls from 0.9 to 0.3 at
                         // saturation 0.8.
-                        var thing2 = thing - 6;
-                        var ammount = 0.7f * (thing2 / 7f);
-                        ammount = 1 - ammount;
+                        var step = column - 6;
+                        var amount = 0.7f * (step / 7f);
+                        amount = 1 - amount;
 
 
-                        var anothercolor = Color.HSVToRGB(offset / 360, 0.8f, ammount * 255);
+                        var color = Color.HSVToRGB(hue / 360, 0.8f, amount * 255);
 
-                        colors[i] = new Color32((byte)anothercolor.r, (byte)anothercolor.g, (byte)anothercolor.b, 255);
+                        colors[i] = new Color32((byte)color.r, (byte)color.g, (byte)color.b, 255);
                     }
 
 
 
                     // The hue moves on only after the last column, so all 14 chips in a row share
                     // one hue.
-                    if (thing == 13)
+                    if (column == 13)
                     {
-                        offset = offset + scale;
+                        hue = hue + hueStep;
                     }
                 }
-                else if (i / 14 <= realcols - 1)
+                else if (i / 14 <= rows - 1)
                 {
-                    var thing = i % 14;
+                    var column = i % 14;
                     // Dividing by 13 makes column 0 the lightest grey and column 13 the darkest.
-                    var ammount = 1 * (thing / 13f);
-                    var secoler = Color.HSVToRGB(0, 0, 255 - (ammount) * 255);
+                    var amount = column / 13f;
+                    var grey = Color.HSVToRGB(0, 0, 255 - amount * 255);
 
-                    colors[i] = new Color32((byte)secoler.r, (byte)secoler.g, (byte)secoler.b, 255);
+                    colors[i] = new Color32((byte)grey.r, (byte)grey.g, (byte)grey.b, 255);
 
                 }
                 else
@@ -213,13 +213,13 @@ namespace ColorsPlus
 
             }
 
-            StringNames[] names = new StringNames[(colors.Length)];
+            StringNames[] names = new StringNames[colors.Length];
 
 
-            StringNames[] first = new StringNames[realcols + 1];
+            StringNames[] first = new StringNames[rows + 1];
             StringNames[] second = new StringNames[colors.Length];
 
-            StringNames[] first2 = new StringNames[realcols + 1];
+            StringNames[] first2 = new StringNames[rows + 1];
             #region ColorStrings
 
 
