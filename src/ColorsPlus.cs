@@ -115,7 +115,7 @@ namespace ColorsPlus
             // There are 252 slots, which is 18 rows of 14 chips to match the 14 columns the colour
             // picker lays out.
             Color32[] colors = new Color32[252];
-            Color32[] NewColorPaint = new Color32[252];
+            Color32[] shadowColors = new Color32[252];
             System.Random random = new System.Random();
             float hue = 0;
             var rows = 18;
@@ -209,109 +209,109 @@ namespace ColorsPlus
                     c = 0;
                 }
 
-                NewColorPaint[i] = new Color32(a, b, c, 255);
+                shadowColors[i] = new Color32(a, b, c, 255);
 
             }
 
             StringNames[] names = new StringNames[colors.Length];
 
 
-            StringNames[] first = new StringNames[rows + 1];
-            StringNames[] second = new StringNames[colors.Length];
+            StringNames[] rowNames = new StringNames[rows + 1];
+            StringNames[] shortNames = new StringNames[colors.Length];
 
-            StringNames[] first2 = new StringNames[rows + 1];
+            StringNames[] rowShortNames = new StringNames[rows + 1];
             #region ColorStrings
 
 
-            for (var i = 0; i < first.Length; i++)
+            for (var i = 0; i < rowNames.Length; i++)
             {
                 switch (i)
                 {
                     case 0:
-                        first[i] = StringNames.Ruby;
-                        first2[i] = StringNames.Tomato;
+                        rowNames[i] = StringNames.Ruby;
+                        rowShortNames[i] = StringNames.Tomato;
                         break;
                     case 1:
-                        first[i] = StringNames.Strawberry;
-                        first2[i] = StringNames.Pomegranate;
+                        rowNames[i] = StringNames.Strawberry;
+                        rowShortNames[i] = StringNames.Pomegranate;
                         break;
                     case 2:
                     case 3:
-                        first[i] = StringNames.Scarlet;
-                        first2[i] = StringNames.Firey;
+                        rowNames[i] = StringNames.Scarlet;
+                        rowShortNames[i] = StringNames.Firey;
                         break;
                     case 4:
                     case 5:
                     case 6:
-                        first[i] = StringNames.Beetroot;
-                        first2[i] = StringNames.Blood;
+                        rowNames[i] = StringNames.Beetroot;
+                        rowShortNames[i] = StringNames.Blood;
                         break;
                     case 7:
                     case 8:
-                        first[i] = StringNames.Berry;
-                        first2[i] = StringNames.Crimson;
+                        rowNames[i] = StringNames.Berry;
+                        rowShortNames[i] = StringNames.Crimson;
                         break;
                     case 9:
                     case 10:
                     case 11:
-                        first[i] = StringNames.Poppy;
-                        first2[i] = StringNames.Burgandy;
+                        rowNames[i] = StringNames.Poppy;
+                        rowShortNames[i] = StringNames.Burgandy;
                         break;
                     case 12:
                     case 13:
-                        first[i] = StringNames.Mauve;
-                        first2[i] = StringNames.Wine;
+                        rowNames[i] = StringNames.Mauve;
+                        rowShortNames[i] = StringNames.Wine;
                         break;
                     case 14:
                     case 15:
-                        first[i] = StringNames.Amethyst;
-                        first2[i] = StringNames.Velvet;
+                        rowNames[i] = StringNames.Amethyst;
+                        rowShortNames[i] = StringNames.Velvet;
                         break;
                     case 16:
-                        first[i] = StringNames.Ruby;
-                        first2[i] = StringNames.Tomato;
+                        rowNames[i] = StringNames.Ruby;
+                        rowShortNames[i] = StringNames.Tomato;
                         break;
                     default:
-                        first[i] = StringNames.Lavender;
-                        first2[i] = StringNames.Plum;
+                        rowNames[i] = StringNames.Lavender;
+                        rowShortNames[i] = StringNames.Plum;
                         break;
                 }
             }
 
-            var count = 0;
+            var row = 0;
             for (var i = 0; i < names.Length; i++)
             {
-                var remainder2 = i % 14;
-                // The count value is the row index, and row 17 is the grey row; it is named
-                // Lavender/Plum on its left half and Iris/Indigo on its right half.
-                if (count == 17)
+                var column = i % 14;
+                // Row 17 is the grey row; it is named Lavender/Plum on its left half and Iris/Indigo
+                // on its right half.
+                if (row == 17)
                 {
-                    if (remainder2 < 7)
+                    if (column < 7)
                     {
                         names[i] = StringNames.Lavender;
-                        second[i] = StringNames.Plum;
+                        shortNames[i] = StringNames.Plum;
                     }
                     else
                     {
                         names[i] = StringNames.Iris;
-                        second[i] = StringNames.Indigo;
+                        shortNames[i] = StringNames.Indigo;
                     }
                 }
-                else if (count < 17)
+                else if (row < 17)
                 {
-                    names[i] = first[count];
-                    second[i] = first2[count];
+                    names[i] = rowNames[row];
+                    shortNames[i] = rowShortNames[row];
                 }
                 else
                 {
                     names[i] = StringNames.Lavender;
 
-                    second[i] = StringNames.Plum;
+                    shortNames[i] = StringNames.Plum;
                 }
 
-                if (remainder2 == 13)
+                if (column == 13)
                 {
-                    count++;
+                    row++;
                 }
 
             }
@@ -319,10 +319,10 @@ namespace ColorsPlus
             // One names array is shared by the telemetry, palette and med-scan lists, so every
             // list gives the same name for the same colour index.
             Telemetry.ColorNames = names;
-            Palette.ShortColorNames = second;
+            Palette.ShortColorNames = shortNames;
 
             Palette.ColorNames = names;
-            Palette.ShadowColors = NewColorPaint;
+            Palette.ShadowColors = shadowColors;
             Palette.PlayerColors = colors;
 
 
